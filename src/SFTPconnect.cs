@@ -10,7 +10,6 @@ namespace SFTPconnect
     public class SFTPconnect
     {
         private SftpClient sftpClient;
-        private Renci.SshNet.SftpClient _SftpClient;
 
         public SftpClient OpenSFTPConnection(string host, int port, string username, string password)
         {
